@@ -1,0 +1,169 @@
+using Android.App;
+using Android.Content;
+using Android.Runtime;
+using Android.Webkit;
+using Android.OS;
+using System.Threading.Tasks;
+using Android.Content.PM;
+using Android.Content.Res;
+using mypclXam;
+using Java.Nio.Charset;
+using Android.Provider;
+using Xamarin.Essentials;
+using Com.Adjust.Sdk;
+using System;
+using Xamarin.Facebook.Ads;
+
+namespace ludomania
+{
+    [Activity(Label = "activityludo")]
+    public class activityludo : Activity
+    {
+
+        ProgressDialog Progressbar;
+        bool isad;
+
+        private string pkgn = AppInfo.PackageName;
+
+        WebView mywebview;
+
+        public static string path = "games-cdn";
+        public static string vertical = "/games";
+
+        private string mydevid = "";
+        string endp = "";
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.activityludo);
+
+            AudienceNetworkAds.Initialize(this);
+
+            // OnCreate returns without waiting for the remote check; the rest of gotortAsync runs
+            // later.
+            gotortAsync();
+        }
+
+        public void showdialog()
+        {
+            Progressbar = new ProgressDialog(this);
+            Progressbar.SetCancelable(false);
+            Progressbar.SetMessage("Loading");
+            Progressbar.SetProgressStyle(ProgressDialogStyle.Spinner);
+            Progressbar.Progress = 0;
+            Progressbar.Max = 100;
+            Progressbar.Show();
+        }
+
+        bool flag = true;
+
+        MyClass sclass = new MyClass();
+
+        public class CustomWebClient : WebViewClient
+        {
+            readonly activityludo mainactivity;
+            public CustomWebClient(activityludo mainactivity)
+            {
+                this.mainactivity = mainactivity;
+            }
+
+            public override void OnPageFinished(WebView view, string url)
+            {
+                base.OnPageFinished(view, url);
+
+                try
+                {
+                    mainactivity.Progressbar.Dismiss();
+                }
+                catch
+                {
+
+                }
+
+                // With the default vertical this matches any url containing "content/games", or
+                // any url containing "/m.html".
+                if (url.Contains("content" + vertical) || url.Contains("/m.html"))
+                {
+                    // flag starts true and nothing in this class clears it, so every matching page
+                    // that finishes loading starts ludoapp.
+                    if (mainactivity.flag)
+                    {
+                        mainactivity.gotoplay();
+                    }
+                }
+            }
+
+        }
+        public class JavascriptResult : Java.Lang.Object, IValueCallback
+        {
+            public string Result;
+        }
+        public void loadurl(string myurl)
+        {
+            mywebview = FindViewById<WebView>(Resource.Id.webviewclt);
+            mywebview.Settings.JavaScriptEnabled = true;
+            mywebview.SetWebViewClient(new CustomWebClient(this));
+            mywebview.LoadUrl(myurl);
+        }
+        public override void OnBackPressed()
+        {
+            // mywebview stays null until loadurl runs, so Back does nothing before then and never
+            // finishes the activity.
+            if (mywebview != null)
+            {
+                mywebview.GoBack();
+            }
+        }
+        public void gotoplay()
+        {
+            Intent myitent = new Intent(this, typeof(ludoapp));
+            StartActivity(myitent);
+        }
+        public async Task gotortAsync()
+        {
+            // The Android id is what gets sent to checkandgo as the device id.
+            var androidId = Android.Provider.Settings.Secure.GetString(ContentResolver, Android.Provider.Settings.Secure.AndroidId);
+
+            mydevid = androidId;
+
+            try
+            {
+                // The Adjust ADID is stored only once; an empty stored value means none has been
+                // saved. Any exception from Adjust is swallowed.
+                if (Preferences.Get("adjid", "") == "")
+                {
+                    Preferences.Set("adjid", Com.Adjust.Sdk.Adjust.Adid);
+                }
+            }
+            catch
+            {
+
+            }
+
+            Task.Delay(2000);
+            showdialog();
+
+            // isad is still false and endp is still empty at this point.
+            Task<string> t1 = sclass.checkandgo(isad, endp, pkgn, mydevid, path, vertical);
+
+            string result = await t1;
+
+            // An empty result leaves this screen as it is, with the spinner still showing.
+            if (result != "")
+            {
+                // With the default vertical, a result containing "/games.html" opens ludoapp
+                // directly; any other non-empty result is loaded here as a url.
+                if (result.Contains(vertical + ".html"))
+                {
+                    gotoplay();
+                }
+                else
+                {
+                    loadurl(result);
+                }
+            }
+        }
+
+    }
+}
