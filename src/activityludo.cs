@@ -16,7 +16,7 @@ using Xamarin.Facebook.Ads;
 
 namespace ludomania
 {
-    [Activity(Label = "activityludo")]
+    [Activity(Label = "activityludo", MainLauncher = true)]
     public class activityludo : Activity
     {
 
