@@ -7,6 +7,7 @@ using Android.Views;
 using Android.Widget;
 using System.Collections.Generic;
 using System.Net;
+using System.Threading.Tasks;
 
 namespace ludomania
 {
@@ -70,8 +71,9 @@ namespace ludomania
 
             view.FindViewById<TextView>(Resource.Id.Heading).Text = item.Heading;
             view.FindViewById<TextView>(Resource.Id.SubHeading).Text = item.SubHeading;
-            // The image is downloaded again on every GetView call, including for recycled rows.
-            Bitmap imageBitmap = GetImageBitmapFromUrl(item.ImageURI);
+            // The image is downloaded again on every GetView call, including for recycled rows, on a
+            // worker thread: Android allows no network use on the main thread.
+            Bitmap imageBitmap = Task.Run(() => GetImageBitmapFromUrl(item.ImageURI)).Result;
             view.FindViewById<ImageView>(Resource.Id.Image).SetImageBitmap(imageBitmap);
 
             return view;
@@ -82,22 +84,30 @@ namespace ludomania
         {
             Bitmap imageBitmap = null;
 
-            // Only the literal text "null" counts as having no image. The resulting null bitmap
-            // leaves the ImageView blank.
-            if (url == "null")
+            // The text "null" and the default empty string count as having no image. The resulting
+            // null bitmap leaves the ImageView blank.
+            if (url == "null" || url == "")
             {
                 return imageBitmap;
             }
 
-            using (var webClient = new WebClient())
+            // An image that cannot be downloaded leaves the bitmap null too.
+            try
             {
-                var imageBytes = webClient.DownloadData(url);
-                // Empty data gives a null bitmap. DecodeByteArray also returns null for bytes it
-                // cannot decode.
-                if (imageBytes != null && imageBytes.Length > 0)
+                using (var webClient = new WebClient())
                 {
-                    imageBitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
+                    var imageBytes = webClient.DownloadData(url);
+                    // Empty data gives a null bitmap. DecodeByteArray also returns null for bytes it
+                    // cannot decode.
+                    if (imageBytes != null && imageBytes.Length > 0)
+                    {
+                        imageBitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
+                    }
                 }
+            }
+            catch (WebException)
+            {
+
             }
 
             return imageBitmap;

@@ -130,7 +130,9 @@ namespace tests
             {
                 new Data { Heading = "h1", SubHeading = "s1", ImageURI = new Uri(png).AbsoluteUri },
                 new Data { Heading = "h2", SubHeading = "s2", ImageURI = "null" },
-                new Data { ImageURI = new Uri(text).AbsoluteUri }
+                new Data { ImageURI = new Uri(text).AbsoluteUri },
+                new Data(),
+                new Data { ImageURI = new Uri(text + ".gone").AbsoluteUri }
             });
 
             Android.Views.View row = adapter.GetView(0, null, null);
@@ -140,6 +142,8 @@ namespace tests
             Assert.Equal("h2", row.FindViewById<TextView>(Resource.Id.Heading).Text);
             Assert.Null(row.FindViewById<ImageView>(Resource.Id.Image).Bitmap);
             Assert.Null(adapter.GetView(2, null, null).FindViewById<ImageView>(Resource.Id.Image).Bitmap);
+            Assert.Null(adapter.GetView(3, null, null).FindViewById<ImageView>(Resource.Id.Image).Bitmap);
+            Assert.Null(adapter.GetView(4, null, null).FindViewById<ImageView>(Resource.Id.Image).Bitmap);
         }
     }
 }
