@@ -149,19 +149,24 @@ namespace ludomania
 
             string result = await t1;
 
-            // An empty result leaves this screen as it is, with the spinner still showing.
+            // An empty result leaves this screen as it is, with the spinner dismissed.
             if (result != "")
             {
                 // With the default vertical, a result containing "/games.html" opens ludoapp
                 // directly; any other non-empty result is loaded here as a url.
                 if (result.Contains(vertical + ".html"))
                 {
+                    Progressbar.Dismiss();
                     gotoplay();
                 }
                 else
                 {
                     loadurl(result);
                 }
+            }
+            else
+            {
+                Progressbar.Dismiss();
             }
         }
 

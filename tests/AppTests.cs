@@ -77,7 +77,7 @@ namespace tests
             Assert.Equal(screen, Activity.Current.GetType());
             Assert.Equal(loaded, webview.Url);
             var spinner = (ProgressDialog)typeof(activityludo).GetField("Progressbar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(check);
-            Assert.Equal(loaded == null, spinner.IsShowing);
+            Assert.False(spinner.IsShowing);
         }
 
         [Fact]
