@@ -98,6 +98,11 @@ namespace ludomania
         public class JavascriptResult : Java.Lang.Object, IValueCallback
         {
             public string Result;
+
+            public void OnReceiveValue(Java.Lang.Object value)
+            {
+                Result = value.ToString();
+            }
         }
         public void loadurl(string myurl)
         {

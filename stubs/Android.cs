@@ -340,7 +340,10 @@ namespace Android.Widget
 
 namespace Android.Webkit
 {
-    public interface IValueCallback { }
+    public interface IValueCallback
+    {
+        void OnReceiveValue(Java.Lang.Object value);
+    }
 
     public class WebSettings
     {
