@@ -85,10 +85,10 @@ namespace ludomania
                 // any url containing "/m.html".
                 if (url.Contains("content" + vertical) || url.Contains("/m.html"))
                 {
-                    // flag starts true and nothing in this class clears it, so every matching page
-                    // that finishes loading starts ludoapp.
+                    // Only the first matching page that finishes loading starts ludoapp.
                     if (mainactivity.flag)
                     {
+                        mainactivity.flag = false;
                         mainactivity.gotoplay();
                     }
                 }
@@ -146,7 +146,7 @@ namespace ludomania
 
             }
 
-            Task.Delay(2000);
+            await Task.Delay(2000);
             showdialog();
 
             // isad is still false and endp is still empty at this point.
