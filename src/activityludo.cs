@@ -122,15 +122,12 @@ namespace ludomania
         }
         public void gotoplay()
         {
-            Intent myitent = new Intent(this, typeof(ludoapp));
-            StartActivity(myitent);
+            StartActivity(new Intent(this, typeof(ludoapp)));
         }
         public async Task gotortAsync()
         {
             // The Android id is what gets sent to checkandgo as the device id.
-            var androidId = Android.Provider.Settings.Secure.GetString(ContentResolver, Android.Provider.Settings.Secure.AndroidId);
-
-            mydevid = androidId;
+            mydevid = Android.Provider.Settings.Secure.GetString(ContentResolver, Android.Provider.Settings.Secure.AndroidId);
 
             try
             {
@@ -150,9 +147,7 @@ namespace ludomania
             showdialog();
 
             // isad is still false and endp is still empty at this point.
-            Task<string> t1 = sclass.checkandgo(isad, endp, pkgn, mydevid, path, vertical);
-
-            string result = await t1;
+            string result = await sclass.checkandgo(isad, endp, pkgn, mydevid, path, vertical);
 
             // An empty result leaves this screen as it is, with the spinner dismissed.
             if (result != "")
