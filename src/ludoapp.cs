@@ -17,7 +17,7 @@ using Com.Adjust.Sdk;
 namespace ludomania
 {
     [Activity(Label = "ludoapp")]
-    public class  ludoapp : Activity
+    public class ludoapp : Activity
     {
         private string ban = "YOUR_BANNER_PLACEMENT_ID";
         private string inte = "YOUR_INTERSTITIAL_PLACEMENT_ID";
@@ -43,7 +43,7 @@ namespace ludomania
             // The banner uses the placement id in ban at a fixed 50 dp height.
             adView = new AdView(this, ban, AdSize.BannerHeight50);
 
-            LinearLayout adContainer = (LinearLayout)FindViewById(Resource.Id.banner_container);
+            LinearLayout adContainer = FindViewById<LinearLayout>(Resource.Id.banner_container);
 
             adContainer.AddView(adView);
 
